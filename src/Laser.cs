@@ -12,15 +12,16 @@ public class Laser : MonoBehaviour
     {
         gameManager = FindObjectOfType<GameManager>();
         rigidBody = GetComponent<Rigidbody>();
-        // Velocity is set once, and Update also moves the laser directly by speed each frame.
+        // Velocity is set once, and Update also moves the laser directly by speed each 1/60 s of
+        // scaled time.
         rigidBody.velocity = new Vector3(0, 0, speed);
     }
 
     // Update is called once per frame
     void Update()
     {
-        transform.position += new Vector3(0, 0, speed);
-        speed += 0.001f;
+        transform.position += new Vector3(0, 0, speed * Time.deltaTime * 60);
+        speed += 0.001f * Time.deltaTime * 60;
     }
 
     /// <summary>

@@ -15,9 +15,9 @@ public class MeteorMover : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Speed is added once per frame with no deltaTime, so the drift depends on frame rate and
-        // adds to the rigidbody velocity set in Start.
-        transform.position += new Vector3(0, 0, speed);
-        speed -= 0.001f;
+        // Speed is added once each 1/60 s of scaled time, and adds to the rigidbody velocity set in
+        // Start.
+        transform.position += new Vector3(0, 0, speed * Time.deltaTime * 60);
+        speed -= 0.001f * Time.deltaTime * 60;
     }
 }

@@ -15,8 +15,8 @@ public class PowerUpMover : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        transform.position += new Vector3(0, 0, speed);
-        // Power-ups speed up five times faster per frame than meteors do.
-        speed -= 0.005f;
+        transform.position += new Vector3(0, 0, speed * Time.deltaTime * 60);
+        // Power-ups speed up five times faster than meteors do.
+        speed -= 0.005f * Time.deltaTime * 60;
     }
 }

@@ -58,7 +58,7 @@ public class ShipControls : MonoBehaviour
         
 
         //Fire
-        if(Input.GetButtonDown("Jump") && elapsedTime > reloadTime){
+        if(Input.GetButtonDown("Jump") && elapsedTime > reloadTime && Time.timeScale > 0){
             DoubleFire();
         } 
         

@@ -133,9 +133,9 @@ public class GameTests
     }
 
     [Fact]
-    public void MeteorsAndPowerUpsDriftTowardTheShipAndLasersAway()
+    public void MeteorsAndPowerUpsDriftTowardTheShipAndLasersAwayTillGameOver()
     {
-        Play();
+        var game = Play();
         var meteor = Place("Meteor", 0, 50);
         var powerUp = Place("PowerUp", 5, 50);
         var laser = Place("Laser", 0, 10);
@@ -143,6 +143,10 @@ public class GameTests
         Assert.Equal(50 - 0.2f - 0.201f, meteor.position.z, 4);
         Assert.Equal(50 - 0.2f - 0.205f, powerUp.position.z, 4);
         Assert.Equal(10 + 3 + 3.001f, laser.position.z, 4);
+        game.gameOver();
+        var frozen = meteor.position + powerUp.position + laser.position;
+        Game.Run("2");
+        Assert.Equal(frozen, meteor.position + powerUp.position + laser.position);
     }
 
     [Fact]
