@@ -16,7 +16,7 @@ public class SpawnMeteors1 : MonoBehaviour
     public float spawnYLimit = 10;
 
     private GameObject meteor;
-    private Vector3 doubleSize = new Vector3(200, 200, 200);
+    private Vector3 sizeIncrease = new Vector3(200, 200, 200);
 
     // Start is called before the first frame update
     void Start()
@@ -45,8 +45,8 @@ public class SpawnMeteors1 : MonoBehaviour
             meteor = Instantiate(meteorPrefabFive, spawnPos, Quaternion.identity);
         }
         
-        // This adds 200 to every axis rather than doubling, so a prefab at scale 1 ends at 201.
-        meteor.transform.localScale += doubleSize;
+        // This adds 200 to every axis, so a prefab at scale 1 ends at 201.
+        meteor.transform.localScale += sizeIncrease;
 
         //Reduce spawn times except when it reaches or goes below 0
         if(minSpawnDelay>0){

@@ -15,7 +15,7 @@ public class SpawnMeteors2 : MonoBehaviour
     public float spawnYLimit = 10;
 
     private GameObject meteor;
-    private Vector3 doubleSize = new Vector3(200, 200, 200);
+    private Vector3 sizeIncrease = new Vector3(200, 200, 200);
 
     // Start is called before the first frame update
     void Start()
@@ -45,7 +45,7 @@ public class SpawnMeteors2 : MonoBehaviour
         }
         
         // The additive 200 is the same for every prefab, whatever its base scale.
-        meteor.transform.localScale += doubleSize;
+        meteor.transform.localScale += sizeIncrease;
 
         //Reduce spawn times except when it reaches or goes below 0
         if(minSpawnDelay>0){
