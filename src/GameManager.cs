@@ -52,7 +52,7 @@ public class GameManager : MonoBehaviour
         totalTimeElapsed += Time.deltaTime;
         gameTime -= Time.deltaTime;
         // Floor shows 19 for gameTime 19.7, and can show -1 just before game over.
-        timeRemaining.text = (Mathf.Floor(gameTime)).ToString();
+        timeRemaining.text = Mathf.Floor(gameTime).ToString();
         distanceTravelled.text = string.Format("{0:#0.00} meters", totalTimeElapsed);
         
     }
